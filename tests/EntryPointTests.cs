@@ -62,7 +62,7 @@ public class EntryPointTests
             "Warn: verbose",
             "Warn: debug",
             "Warn: warning",
-            "Warn: fatal",
+            "Error: fatal (InvalidOperationException: boom)",
         }, Lines);
     }
 }

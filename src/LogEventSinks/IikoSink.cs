@@ -21,12 +21,12 @@ namespace Plugin.LogEventSinks
         public void Emit(LogEvent logEvent)
         {
             var message = logEvent.RenderMessage(_formatProvider);
-            // Only Error events carry the exception into the host log.
-            if (logEvent.Level == LogEventLevel.Error && logEvent.Exception != null)
+            // Only Error and Fatal events carry the exception into the host log.
+            if (logEvent.Level >= LogEventLevel.Error && logEvent.Exception != null)
             {
                 PluginContext.Log.Error(message, logEvent.Exception);
             }
-            else if (logEvent.Level == LogEventLevel.Error)
+            else if (logEvent.Level >= LogEventLevel.Error)
             {
                 PluginContext.Log.Error(message);
             }
@@ -36,7 +36,7 @@ namespace Plugin.LogEventSinks
             }
             else
             {
-                // Verbose, Debug, Warning and Fatal all fall through to Warn.
+                // Verbose, Debug and Warning all fall through to Warn.
                 PluginContext.Log.Warn(message);
             }
         }
